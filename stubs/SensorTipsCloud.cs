@@ -1,0 +1,63 @@
+// Stand-in for PrineRex's sensor tips cloud service (com.PrineRex.SensorTipsWeb), which cannot be
+// reached here. It serves the categories and tips from a folder instead of the web.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace com.PrineRex.SensorTipsWeb
+{
+    public class jCategory
+    {
+        public int CategoryID { get; set; }
+        public string CategoryName { get; set; }
+    }
+
+    /// <summary>
+    /// Reads the folder named by PRINEREX_CLOUD, else "cloud" beside the program.
+    /// categories.txt holds one "ID,Name" a line; a tip is tips\CategoryID_SensorCode.html.
+    /// A missing folder or categories.txt throws, as an unreachable service would.
+    /// </summary>
+    public static class SensorTipsCloud
+    {
+        internal static string Folder
+        {
+            get
+            {
+                string folder = Environment.GetEnvironmentVariable("PRINEREX_CLOUD");
+                if (string.IsNullOrEmpty(folder))
+                {
+                    folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cloud");
+                }
+                return folder;
+            }
+        }
+
+        public static List<jCategory> GetCategories()
+        {
+            List<jCategory> categories = new List<jCategory>();
+            foreach (string line in File.ReadAllLines(Path.Combine(Folder, "categories.txt")))
+            {
+                string[] parts = line.Split(new char[] { ',' }, 2);
+                if (parts.Length == 2)
+                {
+                    categories.Add(new jCategory { CategoryID = int.Parse(parts[0]), CategoryName = parts[1].Trim() });
+                }
+            }
+            return categories;
+        }
+
+        /// <summary>
+        /// Returns the tip's HTML, or null when there is no tip for the pair. The last argument is
+        /// passed on by the caller and not used here.
+        /// </summary>
+        public static string GetTip(int categoryID, int sensorCode, int option)
+        {
+            string file = Path.Combine(Path.Combine(Folder, "tips"), categoryID + "_" + sensorCode + ".html");
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            return File.ReadAllText(file);
+        }
+    }
+}
