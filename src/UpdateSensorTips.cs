@@ -349,7 +349,6 @@ namespace AdvancedSenseXMUtility
             // finalizers are reclaimed as well.
             GC.WaitForPendingFinalizers();
             GC.Collect();
-            GC.WaitForFullGCComplete();
             GC.Collect();
         }
 
