@@ -121,6 +121,7 @@ namespace AdvancedSenseXMUtility
                     this.progressBar1.Visible = false;
                     this.timerDoTransfer.Enabled = false;
                     this.buttonClose.Enabled = true;
+                    this.buttonClose.Visible = true;
                     labelStatus.Text = "Complete.";
                     if (_errorCount > 0)
                     {
