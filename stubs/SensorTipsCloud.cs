@@ -32,16 +32,29 @@ namespace com.PrineRex.SensorTipsWeb
             }
         }
 
-        public static List<jCategory> GetCategories()
+        /// <summary>
+        /// Reads a list of one "number,name" a line from the folder, in order.
+        /// </summary>
+        internal static List<KeyValuePair<int, string>> ReadList(string file)
         {
-            List<jCategory> categories = new List<jCategory>();
-            foreach (string line in File.ReadAllLines(Path.Combine(Folder, "categories.txt")))
+            List<KeyValuePair<int, string>> list = new List<KeyValuePair<int, string>>();
+            foreach (string line in File.ReadAllLines(Path.Combine(Folder, file)))
             {
                 string[] parts = line.Split(new char[] { ',' }, 2);
                 if (parts.Length == 2)
                 {
-                    categories.Add(new jCategory { CategoryID = int.Parse(parts[0]), CategoryName = parts[1].Trim() });
+                    list.Add(new KeyValuePair<int, string>(int.Parse(parts[0]), parts[1].Trim()));
                 }
+            }
+            return list;
+        }
+
+        public static List<jCategory> GetCategories()
+        {
+            List<jCategory> categories = new List<jCategory>();
+            foreach (KeyValuePair<int, string> category in ReadList("categories.txt"))
+            {
+                categories.Add(new jCategory { CategoryID = category.Key, CategoryName = category.Value });
             }
             return categories;
         }

@@ -1,7 +1,6 @@
 // Stand-in for PrineRex's shared sensors library (com.PrineRex.Shared.Sensors): the cached list of
 // sensors, read from sensors.txt in the stand-in cloud folder.
 using System.Collections.Generic;
-using System.IO;
 using com.PrineRex.SensorTipsWeb;
 
 namespace com.PrineRex.Shared.Sensors
@@ -16,17 +15,12 @@ namespace com.PrineRex.Shared.Sensors
         /// </summary>
         public Sensors()
         {
-            foreach (string line in File.ReadAllLines(Path.Combine(SensorTipsCloud.Folder, "sensors.txt")))
+            foreach (KeyValuePair<int, string> sensor in SensorTipsCloud.ReadList("sensors.txt"))
             {
-                string[] parts = line.Split(new char[] { ',' }, 2);
-                if (parts.Length == 2)
+                _codes.Add(sensor.Key);
+                if (!_names.ContainsKey(sensor.Key))
                 {
-                    int code = int.Parse(parts[0]);
-                    _codes.Add(code);
-                    if (!_names.ContainsKey(code))
-                    {
-                        _names.Add(code, parts[1].Trim());
-                    }
+                    _names.Add(sensor.Key, sensor.Value);
                 }
             }
         }
