@@ -66,12 +66,12 @@ namespace AdvancedSenseXMUtility.Tests
             {
                 try
                 {
-                    if (error == null && DateTime.Now > limit)
-                    {
-                        throw new TimeoutException("The form did not close in time.");
-                    }
                     if (error == null)
                     {
+                        if (DateTime.Now > limit)
+                        {
+                            throw new TimeoutException("The form did not close in time.");
+                        }
                         answer();
                     }
                 }
