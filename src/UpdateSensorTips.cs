@@ -329,15 +329,17 @@ namespace AdvancedSenseXMUtility
                     if (c.Name.CompareTo(name) == 0)
                     {
                         IndexToDelete = i;
-                        c.Dispose();
-                        c = null;
                         break;
                     }
                 }
-                // Use the index
+                // Use the index. Remove before disposing: Dispose takes the control off the form
+                // itself, and the index would then point at the next control.
                 if (IndexToDelete >= 0 && IndexToDelete < this.Controls.Count)
                 {
+                    Control c = this.Controls[IndexToDelete];
                     this.Controls.RemoveAt(IndexToDelete);
+                    c.Dispose();
+                    c = null;
                 }
             }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using NUnit.Framework;
 
@@ -42,9 +44,13 @@ namespace AdvancedSenseXMUtility.Tests
         public void WritesABitmapForEveryTipToTheDrive()
         {
             UpdateSensorTips form = new UpdateSensorTips(false);
+            List<Control> renderers = new List<Control>();
+            form.ControlAdded += (s, e) => renderers.Add(e.Control);
 
             Assert.That(Run(form), Is.EqualTo(DialogResult.OK));
             Assert.That(form.Controls["labelStatus"].Text, Is.EqualTo("Complete."));
+            // Each hidden renderer is removed and disposed; none is dropped from the form undisposed.
+            Assert.That(renderers.Where(c => !c.IsDisposed), Is.Empty);
             // Hot Work has no O2 tip; CO is listed twice but written once.
             Assert.That(FileNames(TipsOnDrive), Is.EqualTo(new[] { "Confined Space CO.bmp", "Confined Space H2S.bmp",
                 "Confined Space O2.bmp", "Hot Work CO.bmp", "Hot Work H2S.bmp" }));
