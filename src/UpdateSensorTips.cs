@@ -208,12 +208,14 @@ namespace AdvancedSenseXMUtility
                         }
                     }
                 }
-                // Advanced only after every category. If the outer catch runs first, the same
-                // sensor is retried on the next tick.
+                // Advanced after every category, or by the outer catch when a call fails, so the
+                // next tick moves on to the next sensor.
                 _sensorListCounter++;
             }
             catch
             {
+                _errorCount++;
+                _sensorListCounter++;
                 System.Windows.Forms.MessageBox.Show("Error");
             }
 

@@ -15,7 +15,7 @@ namespace com.PrineRex.SensorTipsWeb
     /// <summary>
     /// Reads the folder named by PRINEREX_CLOUD, else "cloud" beside the program.
     /// categories.txt holds one "ID,Name" a line; a tip is tips\CategoryID_SensorCode.html.
-    /// A missing folder or categories.txt throws, as an unreachable service would.
+    /// A missing folder, categories.txt or tips folder throws, as an unreachable service would.
     /// </summary>
     public static class SensorTipsCloud
     {
@@ -65,7 +65,12 @@ namespace com.PrineRex.SensorTipsWeb
         /// </summary>
         public static string GetTip(int categoryID, int sensorCode, int option)
         {
-            string file = Path.Combine(Path.Combine(Folder, "tips"), categoryID + "_" + sensorCode + ".html");
+            string tips = Path.Combine(Folder, "tips");
+            if (!Directory.Exists(tips))
+            {
+                throw new IOException("The sensor tips service cannot be reached.");
+            }
+            string file = Path.Combine(tips, categoryID + "_" + sensorCode + ".html");
             if (!File.Exists(file))
             {
                 return null;

@@ -82,6 +82,33 @@ namespace AdvancedSenseXMUtility.Tests
         }
 
         [Test]
+        public void MovesOnPastASensorWhoseTipsCannotBeFetched()
+        {
+            // No tips folder: every tip call throws, as it does when the network is down.
+            File.WriteAllText(Temp + "/categories.txt", "1,Confined Space\n");
+            File.WriteAllText(Temp + "/sensors.txt", "10,CO\n20,H2S\n");
+            Environment.SetEnvironmentVariable("PRINEREX_CLOUD", Temp);
+            UpdateSensorTips form = new UpdateSensorTips(false);
+            Button close = (Button)form.Controls["buttonClose"];
+            int errorBoxes = 0;
+
+            ShowDialog(form, () =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible);
+                if (box != null)
+                {
+                    Assert.That(++errorBoxes, Is.LessThanOrEqualTo(2), "error boxes, one a sensor");
+                    Press(box, "OK");
+                }
+                else if (close.Visible)
+                {
+                    close.PerformClick();
+                }
+            });
+            Assert.That(form.Controls["labelStatus"].Text, Is.EqualTo("Complete but with 2 error(s) and 0 successes."));
+        }
+
+        [Test]
         public void CountsATipThatFailsToConvertAsAnError()
         {
             // A "/" in the sensor name makes the bitmap's path point into a folder that is not there.
