@@ -142,8 +142,8 @@ namespace AdvancedSenseXMUtility
                     progressBar1.Value = _sensorListCounter;
                     if (html != null && html.Length > 0)
                     {
-                        // An exception for a single tip is swallowed and counted in neither total.
-                        // The loop moves on to the next category.
+                        // An exception for a single tip is counted as an error. The loop moves on to
+                        // the next category.
                         try
                         {
                             // Create an HTMLcontrol that we can use to compute the size of the HTML being passed.
@@ -153,7 +153,7 @@ namespace AdvancedSenseXMUtility
                             string sensorName = category.CategoryName + " " + sensors.LookupSensorName(SensorCode);
 
                             // Delete the old one
-                            FileInfo fi = new FileInfo(sensorName);
+                            FileInfo fi = new FileInfo((_LocalFolder ?? _AdvancedSenseXMRoot) + sensorName + ".bmp");
                             if (fi.Exists)
                             {
                                 fi.Delete();
@@ -205,6 +205,7 @@ namespace AdvancedSenseXMUtility
                         }
                         catch
                         {
+                            _errorCount++;
                         }
                     }
                 }
