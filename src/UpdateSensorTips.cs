@@ -44,9 +44,9 @@ namespace AdvancedSenseXMUtility
         /// </summary>
         private List<string> _LastControlNames = new List<string>();
 
-        public UpdateSensorTips(bool fc)
+        public UpdateSensorTips(bool factory)
         {
-            _factory = fc;
+            _factory = factory;
             InitializeComponent();
             // Work starts on the first timer tick, once the form is running rather than inside the
             // constructor.
