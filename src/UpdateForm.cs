@@ -223,7 +223,6 @@ namespace AdvancedSenseXMUtility
                     Application.DoEvents();
 
                     FileInfo fi = (FileInfo)_binfilesToMove[idx];
-                    String sourcePath = fi.FullName;
                     String destinationPath = _xm + fi.Name;
                     fi.CopyTo(destinationPath, true);
 
@@ -246,7 +245,6 @@ namespace AdvancedSenseXMUtility
                     Application.DoEvents();
 
                     FileInfo fi = (FileInfo)_helpfilesToMove[idx];
-                    String sourcePath = fi.FullName;
                     String destinationPath = _xm + "APPLICATIONDATA/HELP/" + fi.Name;
                     fi.CopyTo(destinationPath, true);
 

@@ -76,7 +76,6 @@ namespace AdvancedSenseXMUtility
             if (_factory)
             {
                 // We'll save this to a folder in our own Documents folder
-                string d = DateTime.Now.ToString("u").Replace(':', '-');
                 // Factory mode saves images under the user's Documents folder. The folder is
                 // created up front.
                 string ourTempPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\AdvancedSenseXM\\SDCARD\\APPLICATIONDATA\\SensorTips\\";
